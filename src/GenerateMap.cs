@@ -55,9 +55,9 @@ public class GenerateMap : MonoBehaviour
 
         int[,] map = new int[width, height];
 
-        for (int i = 0; i < map.GetUpperBound(0); i++)
+        for (int i = 0; i <= map.GetUpperBound(0); i++)
         {
-            for (int j = 0; j < map.GetUpperBound(1); j++)
+            for (int j = 0; j <= map.GetUpperBound(1); j++)
             {
                 if (empty)
                 {
@@ -78,9 +78,9 @@ public class GenerateMap : MonoBehaviour
     {
         tilemap.ClearAllTiles();
 
-        for (int x = 0; x < map.GetUpperBound(0); x++)
+        for (int x = 0; x <= map.GetUpperBound(0); x++)
         {
-            for (int y = 0; y < map.GetUpperBound(1); y++)
+            for (int y = 0; y <= map.GetUpperBound(1); y++)
             {
 
                 if (map[x, y] == 1)
@@ -96,9 +96,9 @@ public class GenerateMap : MonoBehaviour
 
     public static void UpdateMap(int[,] map, Tilemap tilemap)
     {
-        for (int x = 0; x < map.GetUpperBound(0); x++)
+        for (int x = 0; x <= map.GetUpperBound(0); x++)
         {
-            for (int y = 0; y < map.GetUpperBound(1); y++)
+            for (int y = 0; y <= map.GetUpperBound(1); y++)
             {
 
                 if (map[x, y] == 0)
@@ -119,7 +119,7 @@ public class GenerateMap : MonoBehaviour
     {
         float reduction = 0.5f;
 
-        for (int x = 0; x < map.GetUpperBound(0); x++)
+        for (int x = 0; x <= map.GetUpperBound(0); x++)
         {
             for (int y = Mathf.FloorToInt((Mathf.PerlinNoise(x, seed) - reduction) * map.GetUpperBound(1)) + map.GetUpperBound(1) / 2; y >= 0; y--)
             {

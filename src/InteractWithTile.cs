@@ -23,6 +23,17 @@ public class InteractWithTile : MonoBehaviour
     void Update()
     {
 
+        // Swinging runs while the left button is held.
+        if (Input.GetMouseButtonUp(0))
+        {
+            StopAllCoroutines();
+        }
+
+        if (Input.GetMouseButtonDown(0))
+        {
+            StartCoroutine(Swing());
+        }
+
     }
 
     /// <summary>

@@ -1,13 +1,14 @@
 using UnityEngine;
+using UnityEngine.Tilemaps;
 
 /// <summary>
-/// Create-menu asset holding tile prefabs, a walking speed and a position.
+/// Create-menu asset holding tiles, their walking speed and a position.
 /// </summary>
 [CreateAssetMenu]
 public class TileData : ScriptableObject
 {
 
-    public GameObject[] tiles;
+    public TileBase[] tiles;
     public float speed;
     public Vector2 tilePosition;
 

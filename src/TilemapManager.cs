@@ -23,7 +23,10 @@ public class TilemapManager : MonoBehaviour
 
         foreach (var tileData in tileDatas)
         {
-
+            foreach (var tile in tileData.tiles)
+            {
+                dataFromTiles.Add(tile, tileData);
+            }
         }
     }
 
