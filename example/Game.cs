@@ -98,7 +98,7 @@ public static class Game
         var cam = Add<Camera>(cameraObject);
         pixelCam = Add<PixelPerfectCamera>(cameraObject);
         Add<AudioSource>(cameraObject);
-        Add<CameraMovement>(cameraObject, "cam", cam, "pixelCam", pixelCam, "minZoom", 16, "maxZoom", 46,
+        Add<CameraMovement>(cameraObject, "cam", cam, "pixelCam", pixelCam, "minZoom", 16, "maxZoom", 32,
             "mapRenderer", mapRenderer, "player", player);
         Add<InteractWithTile>(cameraObject, "mapColliders", new[] { collider }, "swingTime", 0.3f);
     }

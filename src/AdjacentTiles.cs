@@ -77,12 +77,11 @@ public class AdjacentTiles : MonoBehaviour
             fourBoundsInts[i].position = map.WorldToCell(fourTransforms[i].position);
         }
 
-        // Indices 0 to 3 are top, bottom, left and right. Flooring world coordinates matches cells
-        // only for a unit grid at the origin.
-        Vector3Int topPos = Vector3Int.FloorToInt(fourTransforms[0].position);
-        Vector3Int bottomPos = Vector3Int.FloorToInt(fourTransforms[1].position);
-        Vector3Int leftPos = Vector3Int.FloorToInt(fourTransforms[2].position);
-        Vector3Int rightPos = Vector3Int.FloorToInt(fourTransforms[3].position);
+        // Indices 0 to 3 are top, bottom, left and right.
+        Vector3Int topPos = fourBoundsInts[0].position;
+        Vector3Int bottomPos = fourBoundsInts[1].position;
+        Vector3Int leftPos = fourBoundsInts[2].position;
+        Vector3Int rightPos = fourBoundsInts[3].position;
 
         fourNeighbors[0] = map.GetTile(topPos);
         fourNeighbors[1] = map.GetTile(bottomPos);

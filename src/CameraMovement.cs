@@ -34,9 +34,9 @@ public class CameraMovement : MonoBehaviour
 
         for (int i = 0; i < zoomValuesArraySize; i++)
         {
-            // Yields thirty consecutive values from minZoom, e.g. minZoom 16 gives 16 to 45. If
+            // Yields the values from minZoom up to below maxZoom, e.g. 16 and 32 give 16 to 31. If
             // maxZoom is not above minZoom, the loop never runs and the Inspector array is kept.
-            zoomValues = System.Linq.Enumerable.Range(minZoom, 30).ToArray();
+            zoomValues = System.Linq.Enumerable.Range(minZoom, zoomValuesArraySize).ToArray();
         }
 
         cam.orthographicSize = zoomValues[0];

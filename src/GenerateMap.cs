@@ -121,7 +121,8 @@ public class GenerateMap : MonoBehaviour
 
         for (int x = 0; x <= map.GetUpperBound(0); x++)
         {
-            for (int y = Mathf.FloorToInt((Mathf.PerlinNoise(x, seed) - reduction) * map.GetUpperBound(1)) + map.GetUpperBound(1) / 2; y >= 0; y--)
+            // Whole x and seed would sit on the noise lattice, where the value barely changes.
+            for (int y = Mathf.FloorToInt((Mathf.PerlinNoise(x * 0.1f, seed) - reduction) * map.GetUpperBound(1)) + map.GetUpperBound(1) / 2; y >= 0; y--)
             {
                 map[x, y] = 1;
             }

@@ -110,14 +110,14 @@ public class Loop : MonoBehaviour
     {
 
         // Counts once per arrival at startPos. The flag resets as soon as the player leaves.
-        if (transform.position == startPos && currentLoopCountSet == false)
+        if (transform.position == startPos)
         {
-            if (looping == true)
+            if (looping == true && currentLoopCountSet == false)
             {
                 print("incremented loop count");
                 loopCount++;
-                currentLoopCountSet = true;
             }
+            currentLoopCountSet = true;
         }
         else
         {

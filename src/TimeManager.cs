@@ -36,7 +36,7 @@ public class TimeManager : MonoBehaviour
         seconds = Mathf.FloorToInt(timer);
 
         // Resetting to 0 drops any overshoot, e.g. 10.02 becomes 0.
-        if (timer >= 10)
+        if (timer >= secondsUntilNextDay)
         {
             IncrementDay();
             timer = 0;

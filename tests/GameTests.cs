@@ -122,9 +122,9 @@ public class GameTests
     {
         Assert.EndsWith("ppu 16", Game.Step("Wheel-"));
         Assert.EndsWith("ppu 17", Game.Step("Wheel+"));
-        Assert.EndsWith("ppu 45", Game.Step("Z x60"));
-        Assert.EndsWith("ppu 45", Game.Step("Wheel+"));
-        Assert.EndsWith("ppu 44", Game.Step("X"));
+        Assert.EndsWith("ppu 31", Game.Step("Z x60"));
+        Assert.EndsWith("ppu 31", Game.Step("Wheel+"));
+        Assert.EndsWith("ppu 30", Game.Step("X"));
     }
 
     [Fact]
