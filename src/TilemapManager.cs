@@ -61,13 +61,13 @@ public class TilemapManager : MonoBehaviour
 
     void GetRoadTiles()
     {             
-        foreach (var tilemap in map.GetComponentsInChildren<Transform>())
+        foreach (var child in map.GetComponentsInChildren<Transform>())
         {
 
             // Road positions are child transforms tagged "Road", not tiles.
-            if (tilemap.tag == "Road")
+            if (child.tag == "Road")
             {
-                roadPositions.Add(tilemap);
+                roadPositions.Add(child);
                 print("added road position");
             }
 
