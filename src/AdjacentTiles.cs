@@ -46,7 +46,6 @@ public class AdjacentTiles : MonoBehaviour
 
     private void OnDrawGizmosSelected()
     {
-        Vector3 halfCell = new Vector3(0.5f, 0.5f, 0);
         Gizmos.color = Color.blue;
         Gizmos.DrawWireCube(eightNeighborsCheckBox.center, eightNeighborsCheckBox.size);
         Gizmos.color = eightNeighborsCheckBox.Contains(eightNeighborsCheckBox.position + Vector) ? Color.green : Color.red;

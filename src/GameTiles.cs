@@ -40,17 +40,15 @@ public class GameTiles : MonoBehaviour
         foreach (var position in allTiles)
         {
 
-            var newVector = new Vector3Int(position.x, position.y, position.z);
-
-            if (Tilemap.HasTile(newVector))
+            if (Tilemap.HasTile(position))
             {
                 var tile = new WorldTile
                 {
-                    LocalPlace = newVector,
-                    WorldLocation = Tilemap.CellToWorld(newVector),
-                    TileBase = Tilemap.GetTile(newVector),
+                    LocalPlace = position,
+                    WorldLocation = Tilemap.CellToWorld(position),
+                    TileBase = Tilemap.GetTile(position),
                     TilemapMember = Tilemap,
-                    Name = newVector.x + "," + newVector.y,
+                    Name = position.x + "," + position.y,
                     TileHP = 3
                 };
 

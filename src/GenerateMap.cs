@@ -18,15 +18,14 @@ public class GenerateMap : MonoBehaviour
         arrayMap = GenerateArray(width, height, true);
         RenderMap(arrayMap, tilemap, tile);
 
-        int[,] maDebugToPrint = arrayMap;
-        int maxDebugRowBounds = maDebugToPrint.GetUpperBound(0);
-        int maxDebugColumnBounds = maDebugToPrint.GetUpperBound(1);
+        int maxDebugRowBounds = arrayMap.GetUpperBound(0);
+        int maxDebugColumnBounds = arrayMap.GetUpperBound(1);
 
-        for (int i = maDebugToPrint.GetLowerBound(0); i <= maxDebugRowBounds; i++)
+        for (int i = arrayMap.GetLowerBound(0); i <= maxDebugRowBounds; i++)
         {
-            for (int j = maDebugToPrint.GetLowerBound(1); j <= maxDebugColumnBounds; j++)
+            for (int j = arrayMap.GetLowerBound(1); j <= maxDebugColumnBounds; j++)
             {
-                print(maDebugToPrint[i, j]);
+                print(arrayMap[i, j]);
             }
         }
 

@@ -27,7 +27,7 @@ public class VisualizeTile : MonoBehaviour
     {
         Gizmos.color = Color.yellow;
         // Draws a unit square at the object's position in the editor.
-        Gizmos.DrawWireCube(new Vector3(transform.position.x, transform.position.y, transform.position.z), Vector3.one); 
+        Gizmos.DrawWireCube(transform.position, Vector3.one);
 
     }
 
